@@ -58,7 +58,7 @@ namespace UnitTest.Engine
     }
 
     [ComVisible(true), Guid("20955464-F52F-478F-80F9-649910FD3CFB")]
-    public interface IUnitTestRunners
+    public interface IUnitTestRunners : System.Collections.IEnumerable
     {
         int Count{get;}
         IUnitTestRunner this[int index]{get;}
