@@ -77,7 +77,7 @@ namespace UnitTest.Engine
 					// and languages de,fr, the first pass tries the file under de and then fr
 					// inside C:\App\Data. The next pass, with newPath holding Data, tries
 					// C:\App\de\Data and then C:\App\fr\Data.
-					string path = currentDirectory+@"\"+locale+@"\"+newPath+@"\"+File;
+					string path = currentDirectory+Path.DirectorySeparatorChar+locale+Path.DirectorySeparatorChar+newPath+Path.DirectorySeparatorChar+File;
 					if(System.IO.File.Exists(path))
 					{
 						//We've found a language specific form...
@@ -97,7 +97,7 @@ namespace UnitTest.Engine
 								
 				// Prepends the level just left, so the folder names passed so far stay below the
 				// locale folder at each higher level.
-				newPath = Path.GetFileName(testDirectory)+@"\"+newPath;
+				newPath = Path.GetFileName(testDirectory)+Path.DirectorySeparatorChar+newPath;
 			}
 			
 			//If we didn't find any language specific file,
