@@ -19,6 +19,7 @@ namespace Borland.Studio.ToolsAPI
 		{
 			ServiceContainer result = new ServiceContainer();
 			result.AddService(typeof(IOTAService), new IDEService());
+			result.AddService(typeof(IOTAModuleServices), new ModuleServices());
 			return result;
 		}
 
