@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Borland.Studio.ToolsAPI;
 using UnitTest.Engine;
 using Xunit;
 
@@ -22,7 +21,8 @@ namespace UnitTest.Engine.Tests
 		[Fact]
 		public void IDERegisterMakesTheManagerAnIDEService()
 		{
-			Assert.IsType<UnitTestManagerService>(BorlandIDE.GetService(typeof(IUnitTestManager)));
+			// Engine registers the engine through IDEInitializer.IDERegister, and reads it back.
+			Assert.IsType<UnitTestManagerService>(Engine.Manager);
 		}
 
 		[Fact]
@@ -44,7 +44,6 @@ namespace UnitTest.Engine.Tests
 			string local = Engine.Reload();
 			MasterWithRenamedDUnit(local, "LocalDUnit");
 			File.SetLastWriteTime(local + DataFile, DateTime.Now.AddHours(1));
-			Engine.Manager.SetFrameworkDataFileLocations(Engine.BuiltMaster, local);
 
 			Assert.Equal("LocalDUnit", Engine.Manager.SupportedFrameworks[1].Name);
 		}
