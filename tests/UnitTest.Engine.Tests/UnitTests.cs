@@ -178,6 +178,7 @@ namespace Shop.Pricing
 		public void GenerateWithoutAttributesDerivesFromTheBaseClass()
 		{
 			Engine.Reload();
+			// The test file takes the template's extension, and the stand-in IDE writes C# only.
 			Engine.Manager.GetUnitTestFramework("DUnit").CodeGenOptions.CodeTemplate = "DUnitTestCase.cs";
 			string folder = Engine.NewFolder();
 			string unit = Write(folder, "Cart.cs", Cart);
