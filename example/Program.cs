@@ -27,7 +27,7 @@ namespace UnitTest.Example
 
 				// The master data lies beside the built engine; the local copy is the user's.
 				string master = Path.GetDirectoryName(typeof(UnitTestManager).Assembly.Location) + Path.DirectorySeparatorChar;
-				string local = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "UnitTest") + Path.DirectorySeparatorChar;
+				string local = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "UnitTest") + Path.DirectorySeparatorChar;
 				Directory.CreateDirectory(local);
 				manager.SetFrameworkDataFileLocations(master, local);
 

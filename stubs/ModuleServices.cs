@@ -1,7 +1,8 @@
 /*
  * Stand-in for the IDE's API: the IDE's module services. A module is a file that the IDE holds
  * open; a project module tells its personality, and a C# module gives a CodeDom provider whose
- * file is parsed by CodeDomReader and written back by CSharpCodeProvider.
+ * file is parsed by CodeDomReader and written back by CSharpCodeProvider. The stand-in has no
+ * Delphi writer: a .pas module gets the same provider, so it is read and written as C#.
  */
 using System;
 using System.CodeDom;
@@ -61,11 +62,12 @@ namespace Borland.Studio.ToolsAPI
 			}
 		}
 
-		/// <summary>Only a C# file has a CodeDom provider.</summary>
+		/// <summary>Only a C# or Delphi file has a CodeDom provider; both are handled as C#.</summary>
 		public object GetService(Type serviceType)
 		{
-			bool isCSharp = Path.GetExtension(fileName).ToLowerInvariant() == ".cs";
-			return (serviceType == typeof(IOTACodeDomProvider) && isCSharp) ? this : null;
+			string extension = Path.GetExtension(fileName).ToLowerInvariant();
+			bool hasProvider = extension == ".cs" || extension == ".pas";
+			return (serviceType == typeof(IOTACodeDomProvider) && hasProvider) ? this : null;
 		}
 
 		public IOTACodeDomFile CodeDomFile

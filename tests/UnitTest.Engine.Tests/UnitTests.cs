@@ -178,11 +178,9 @@ namespace Shop.Pricing
 		public void GenerateWithoutAttributesDerivesFromTheBaseClass()
 		{
 			Engine.Reload();
-			// The test file takes the template's extension, and the stand-in IDE writes C# only.
-			Engine.Manager.GetUnitTestFramework("DUnit").CodeGenOptions.CodeTemplate = "DUnitTestCase.cs";
 			string folder = Engine.NewFolder();
 			string unit = Write(folder, "Cart.cs", Cart);
-			string testFile = Write(folder, "TestCart.cs", "namespace Shop.Tests\n{\n}\n");
+			string testFile = Write(folder, "TestCart.pas", "namespace Shop.Tests\n{\n}\n");
 
 			Engine.Manager.GetUnitTestGenerator().Generate(Engine.Manager.ParseUnit(unit), Properties("DUnit", unit, testFile));
 
@@ -200,15 +198,17 @@ namespace Shop.Pricing
 			Engine.Reload();
 			string folder = Engine.NewFolder();
 			string unit = Write(folder, "Cart.cs", Cart);
-			string pascalFile = Write(folder, "TestCart.pas", string.Empty);
+			// The test file takes the template's extension, and the stand-in IDE has no Visual Basic writer.
+			Engine.Manager.GetUnitTestFramework("DUnit").CodeGenOptions.CodeTemplate = "DUnitTestCase.vb";
+			string basicFile = Write(folder, "TestCart.vb", string.Empty);
 			IUnitTestUnit parsed = Engine.Manager.ParseUnit(unit);
 			IUnitTestGenerator generator = Engine.Manager.GetUnitTestGenerator();
 
 			Exception noNamespace = Assert.Throws<Exception>(() => generator.Generate(parsed, Properties("NUnit", unit, Write(folder, "Empty.cs", "using System;\n"))));
-			Exception noWriter = Assert.Throws<Exception>(() => generator.Generate(parsed, Properties("DUnit", unit, pascalFile)));
+			Exception noWriter = Assert.Throws<Exception>(() => generator.Generate(parsed, Properties("DUnit", unit, basicFile)));
 
 			Assert.Equal("The test file holds no namespace to add the tests to.", noNamespace.Message);
-			Assert.Equal("No code writer is available for the test file " + pascalFile + ".", noWriter.Message);
+			Assert.Equal("No code writer is available for the test file " + basicFile + ".", noWriter.Message);
 		}
 	}
 }
