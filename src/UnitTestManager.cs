@@ -193,12 +193,17 @@ namespace UnitTest.Engine
 			XmlReaderSettings settings = new XmlReaderSettings();
 			// With no resolver, the reader fetches no external DTDs or entities.
 			settings.XmlResolver = null;
-			XmlReader xmlReader = XmlReader.Create(reader, settings);
-			// Relies on frameworks already existing, which SupportedFrameworks ensures by calling
-			// NewFrameworkList first; the list read here replaces the previous contents entirely.
-			frameworks.List = (FrameworkList) FrameworkListSerializer.Deserialize(xmlReader);
-			
-			reader.Close();
+			try
+			{
+				XmlReader xmlReader = XmlReader.Create(reader, settings);
+				// Relies on frameworks already existing, which SupportedFrameworks ensures by calling
+				// NewFrameworkList first; the list read here replaces the previous contents entirely.
+				frameworks.List = (FrameworkList) FrameworkListSerializer.Deserialize(xmlReader);
+			}
+			finally
+			{
+				reader.Close();
+			}
 		}
 
 		public static void WriteFrameworkDataFile(string fileName) 
@@ -242,25 +247,34 @@ namespace UnitTest.Engine
 					// deserialized list.
 					NewFrameworkList();
 
-					// if the frameworks data file exists and is newer than the 
-					//	main file or the master file .. it wins.
-					// Otherwise, load frameworks from the main framework file 
-					//	(overriding those settings already loaded) 
-					if (File.Exists(FrameworksDataFile) &&
-						(File.GetLastWriteTime(FrameworksDataFile) > File.GetLastWriteTime(MasterFrameworksDataFile)))
+					try
 					{
-						// The local file is used only when it is strictly newer than the master
-						// file.
-						ReadFrameworkDataFile(FrameworksDataFile);
+						// if the frameworks data file exists and is newer than the 
+						//	main file or the master file .. it wins.
+						// Otherwise, load frameworks from the main framework file 
+						//	(overriding those settings already loaded) 
+						if (File.Exists(FrameworksDataFile) &&
+							(File.GetLastWriteTime(FrameworksDataFile) > File.GetLastWriteTime(MasterFrameworksDataFile)))
+						{
+							// The local file is used only when it is strictly newer than the master
+							// file.
+							ReadFrameworkDataFile(FrameworksDataFile);
+						}
+						else 
+						{
+							// Rewriting the local file gives it a newer time stamp, so later sessions
+							// take the local copy until the master file changes.
+							ReadFrameworkDataFile(MasterFrameworksDataFile);
+						
+							// write the loaded frameworks to the data file
+							WriteFrameworkDataFile(FrameworksDataFile);
+						}
 					}
-					else 
+					catch
 					{
-						// Rewriting the local file gives it a newer time stamp, so later sessions
-						// take the local copy until the master file changes.
-						ReadFrameworkDataFile(MasterFrameworksDataFile);
-					
-						// write the loaded frameworks to the data file
-						WriteFrameworkDataFile(FrameworksDataFile);
+						// A failed load keeps no empty list, so the next access loads again.
+						frameworks = null;
+						throw;
 					}
 
 				}

@@ -49,6 +49,19 @@ namespace UnitTest.Engine.Tests
 		}
 
 		[Fact]
+		public void SupportedFrameworksLoadsAgainAfterAFailedRead()
+		{
+			string master = Engine.NewFolder();
+			File.WriteAllText(master + DataFile, "<FrameworkList>");
+			Engine.Reload(master);
+			Assert.ThrowsAny<InvalidOperationException>(() => Engine.Manager.SupportedFrameworks);
+
+			MasterWithRenamedDUnit(master, "DUnit");
+
+			Assert.Equal(2, Engine.Manager.SupportedFrameworks.Count);
+		}
+
+		[Fact]
 		public void SupportedFrameworksPrefersTheMasterUnderALanguageFolder()
 		{
 			string master = MasterWithRenamedDUnit(Engine.NewFolder(), "DUnit");
