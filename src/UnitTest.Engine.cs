@@ -802,8 +802,8 @@ namespace UnitTest.Engine
         }
         finally
         {
-          if ((testProject!=null)&&(testProject is IInteropModule))
-            Marshal.ReleaseComObject(testProject);
+          if ((oldProject!=null)&&(oldProject is IInteropModule))
+            Marshal.ReleaseComObject(oldProject);
 	}
       }
     }
