@@ -52,7 +52,7 @@ namespace UnitTest.Engine
 		/// array, so adding to that array does not change the list, while the setter replaces the
 		/// whole contents.
 		/// </summary>
-		[System.Xml.Serialization.XmlElement("UnitTestRunner", typeof(UnitTestRunner))]
+		[System.Xml.Serialization.XmlElement(SL.SUnitTestRunner, typeof(UnitTestRunner))]
 		public UnitTestRunner[] TestRunners
 		{
 			get

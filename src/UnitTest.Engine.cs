@@ -468,33 +468,33 @@ namespace UnitTest.Engine
     #region Backing Store
     private string codeTemplate=String.Empty;
 
-    private string fileNamePrefix="Test";
+    private string fileNamePrefix=SL.STest;
     private string fileNameSuffix=String.Empty;
 
-    private string functionReturnVarName="ReturnValue";
+    private string functionReturnVarName=SL.SReturnValue;
 
     private string imports=String.Empty;
 
-    private string setupMethodAttribute="SetUp";
-    private string setupMethodName="SetUp";
+    private string setupMethodAttribute=SL.SSetUp;
+    private string setupMethodName=SL.SSetUp;
 
     private string tearDownDisposeName=String.Empty;
-    private string tearDownMethodName="TearDown";
-    private string tearDownMethodAttribute="TearDown";
+    private string tearDownMethodName=SL.STearDown;
+    private string tearDownMethodAttribute=SL.STearDown;
 
-    private string testCaseAttribute="TestFixture";
+    private string testCaseAttribute=SL.STestFixture;
     private string testCaseBaseClass=String.Empty;
 
-    private string testCasePrefix="Test";
+    private string testCasePrefix=SL.STest;
     private string testCaseSuffix=String.Empty;
 
     private string testClassComment;
 
-    private string testMethodAttribute="Test";
+    private string testMethodAttribute=SL.STest;
     private string testMethodComment1;
     private string testMethodComment2;
 
-    private string testMethodPrefix="Test";
+    private string testMethodPrefix=SL.STest;
     private string testMethodSuffix=String.Empty;
 
     private string testRegisterCode=String.Empty;

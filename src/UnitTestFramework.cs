@@ -101,7 +101,7 @@ namespace UnitTest.Engine
 		/// Created on first access, so a framework whose XML lacks CodeGenOptions still returns
 		/// default options instead of null.
 		/// </summary>
-		[XmlElement("CodeGenOptions")]
+		[XmlElement(SL.SCodeGenOptions)]
 		public UnitTestCodeGenOptions CodeGenSettings 
 		{
 			get 
@@ -131,7 +131,7 @@ namespace UnitTest.Engine
 			}
 		}
 
-		[XmlElement("ProjectOptions")]
+		[XmlElement(SL.SProjectOptions)]
 		public UnitTestProjectOptions ProjectSettings 
 		{
 			get 
@@ -171,7 +171,7 @@ namespace UnitTest.Engine
 			return testRunners;
 		}
 
-		[XmlElement("TestRunners")]
+		[XmlElement(SL.STestRunners)]
 		public TestRunnerList TestRunnerCollection
 		{
 			get 
@@ -216,7 +216,7 @@ namespace UnitTest.Engine
 
 	}
 
-	[XmlRoot("Frameworks", Namespace="www.borland.com/schemas/unittesting")]
+	[XmlRoot(SL.SFrameworks, Namespace=SL.SUnitTestNamespace)]
 	public class FrameworkList
 	{
 		private ArrayList list;
@@ -261,7 +261,7 @@ namespace UnitTest.Engine
 		/// Every framework is written as a repeated UnitTestFramework element under the Frameworks
 		/// root; the setter clears the list before adding the items read.
 		/// </summary>
-		[System.Xml.Serialization.XmlElement("UnitTestFramework", typeof(UnitTestFramework))]
+		[System.Xml.Serialization.XmlElement(SL.SUnitTestFramework, typeof(UnitTestFramework))]
 		public UnitTestFramework[] Frameworks
 		{
 			get

@@ -35,7 +35,7 @@ namespace UnitTest.Engine
 			{
 				// The local location is joined by plain concatenation, so it must end with a
 				// directory separator.
-				return (localFrameworkDataLocation + "UnitTestFrameworks.xml");
+				return (localFrameworkDataLocation + SL.FrameworksDataFileName);
 			}
 		}
 	
@@ -113,9 +113,9 @@ namespace UnitTest.Engine
 				// Without the IDE service, no localized search is made and the master path is
 				// plain concatenation.
 				if (service != null)
-					return GetLocalePath(service.IDEPreferredUILanguages, masterFrameworkDataLocation, "UnitTestFrameworks.xml");
+					return GetLocalePath(service.IDEPreferredUILanguages, masterFrameworkDataLocation, SL.FrameworksDataFileName);
 				else
-					return (masterFrameworkDataLocation + "UnitTestFrameworks.xml");
+					return (masterFrameworkDataLocation + SL.FrameworksDataFileName);
 			}
 		}
 

@@ -18,7 +18,7 @@ namespace UnitTest.Engine
 		/// ProjectType defaults to Library when the XML gives none; the other strings default to
 		/// empty and NeedsAssemblyInfo to false.
 		/// </summary>
-		private string projectType = "Library";
+		private string projectType = SL.SLibrary;
 		private string references = string.Empty;
 		private string searchPath = string.Empty;
 		private string projectNamespace = string.Empty;

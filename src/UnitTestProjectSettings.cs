@@ -14,9 +14,9 @@ namespace UnitTest.Engine
 		/// These defaults hold until a caller sets them, and changes last only as long as the
 		/// shared instance.
 		/// </summary>
-		private string defaultTestDir = "Test";
-		private string defaultUnboundProjectName = "UnitTest";
-		private string defaultProjectSuffix = "Tests";
+		private string defaultTestDir = SL.STest;
+		private string defaultUnboundProjectName = SL.SUnitTest;
+		private string defaultProjectSuffix = SL.STests;
 
 		public UnitTestProjectSettings()
 		{}
