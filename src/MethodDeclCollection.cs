@@ -20,11 +20,9 @@ namespace UnitTest.Engine
 
 			// loop through all members and include only 
 			// members that we want to use
-			CodeTypeMember member;
 			IMethodDecl methodDecl;
-			foreach (object tempMember in members)
+			foreach (CodeTypeMember member in members)
 			{
-				member = (CodeTypeMember) tempMember;
 				if (IsTestableMember(member))
 				{
 				    methodDecl = new MethodDecl(member);

@@ -442,7 +442,7 @@ namespace UnitTest.Engine
         throw new Exception(RM.GetString(RM.TCG_CodeWriterError,
           testProperties.FileName));
 
-      file = (IOTACodeDomFile)provider.CodeDomFile;
+      file = provider.CodeDomFile;
       testCodeUnit = (CodeCompileUnit)file.GetDom();
 
       if (testCodeUnit.Namespaces.Count<1)

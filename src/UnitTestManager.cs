@@ -123,9 +123,7 @@ namespace UnitTest.Engine
 		{
 			get
 			{
-				IOTAModuleServices moduleServices =
-					(IOTAModuleServices) BorlandIDE.GetService(typeof(IOTAModuleServices));
-				return moduleServices;
+				return (IOTAModuleServices) BorlandIDE.GetService(typeof(IOTAModuleServices));
 			}
 		}
 
@@ -217,8 +215,7 @@ namespace UnitTest.Engine
 
 		public static UnitTestProperties GetUnitTestProperties()
 		{
-			UnitTestProperties props = new UnitTestProperties();
-			return props;
+			return new UnitTestProperties();
 		}
 
 		public static UnitTestGenerator GetUnitTestGenerator()

@@ -42,7 +42,7 @@ namespace UnitTest.Engine
 				IOTACodeDomProvider unitProvider = null;
 				try
 				{
-					unitProvider = (IOTACodeDomProvider) ((IOTAServiceProvider)module).GetService(typeof(IOTACodeDomProvider));
+					unitProvider = (IOTACodeDomProvider) module.GetService(typeof(IOTACodeDomProvider));
 				}
 				finally
 				{
